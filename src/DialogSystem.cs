@@ -88,7 +88,7 @@ public class DialogSystem : MonoBehaviour {
 
 	public void Update() {
 		if (showing && Input.GetKeyDown(KeyCode.Space)) {
-			current_line = checked(current_line + 1);
+			current_line++;
 			turned_page_last_frame = true;
 			// Closing here, before the next OnGUI, means lines[current_line] is never read at
 			// index end_line.
