@@ -120,7 +120,7 @@ public class DialogSystem : MonoBehaviour {
 			// OnGUI runs several times per frame, so the line's fields and the portrait search run
 			// once per page turn, not on every GUI event.
 			if (turned_page_last_frame) {
-				var line = (lines[current_line] as Hashtable);
+				var line = lines[current_line] as Hashtable;
 				text_to_display = line["text"] as string;
 				// A missing speaker becomes an empty string, which hides both the name box and the
 				// portrait.
@@ -129,7 +129,7 @@ public class DialogSystem : MonoBehaviour {
 					// An optional 'portrait' entry overrides the speaker name for the image lookup
 					// only. The name box still shows the speaker.
 					string portrait_name = line["portrait"] as string;
-					portrait_to_display = GetPortrait(string.IsNullOrEmpty(portrait_name) ? speaker_name : portrait_name) as Texture;
+					portrait_to_display = GetPortrait(string.IsNullOrEmpty(portrait_name) ? speaker_name : portrait_name);
 				} else {
 					portrait_to_display = null;
 				}
